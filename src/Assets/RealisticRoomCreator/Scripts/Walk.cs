@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Walk : MonoBehaviour {
+
+	public static bool jelhodanje;
+}
