@@ -65,7 +65,7 @@ public class MainMenu : MonoBehaviour {
 		
 		jellock2 = PlayerPrefs.GetInt("jellock2", 1) == 1 ? true : false;
 		jellock3 = PlayerPrefs.GetInt("jellock3", 1) == 1 ? true : false;
-		jellock4 = PlayerPrefs.GetInt("jellock4", 1) == 1 ? true : false;
+		jellock4 = PlayerPrefs.GetInt("jellock4", 1) != 0 ? true : false;
 		
 		if(jellock2 == false){
 			GameObject.Find("locked2").SetActive(false);

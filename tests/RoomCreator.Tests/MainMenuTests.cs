@@ -54,6 +54,26 @@ public class MainMenuTests : Game
 	}
 
 	[Fact]
+	public void RoomFourHasNoOkAndOpensOnlyOnceARoomWasUploadedAndImported()
+	{
+		PlayerPrefs.SetInt("jellock4", 3);
+		string uploaded = Play("MainMenu", "show locked4\ntap room4\nshow alertText\nshow alertOK\ntap alertOK\nshow darkBackground\nframes 60\n");
+
+		Assert.Contains("locked4: active", uploaded);
+		Assert.Contains("alertText: active, text \"Upload and import a\\nroom once to unlock\"", uploaded);
+		Assert.Contains("alertOK: inactive", uploaded);
+		Assert.Contains("darkBackground: active", uploaded);
+		Assert.DoesNotContain("LoadLevel", uploaded);
+
+		PlayerPrefs.SetInt("jellock4", 0);
+		string both = Play("MainMenu", "show locked4\ntap room4\nframes 60\n");
+
+		Assert.Contains("locked4: inactive", both);
+		Assert.Contains("LoadLevel RoomSettings", both);
+		Assert.Equal("3", PlayerPrefs.GetString("brojsobe"));
+	}
+
+	[Fact]
 	public void TheFacebookButtonOpensThePageAndUnlocksRoomThree()
 	{
 		string output = Play("MainMenu", "tap face\nshow locked3\n");
