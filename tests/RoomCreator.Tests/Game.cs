@@ -24,6 +24,8 @@ public class Game : IDisposable
 	protected void StartServer(int version = 4)
 	{
 		int port = FreePort();
+		if(server != null)
+			server.Stop();
 		server = RoomServer.Start(port, version);
 		Environment.SetEnvironmentVariable("WWW_SERVER", "http://127.0.0.1:" + port);
 	}
