@@ -40,7 +40,7 @@ namespace SimpleJSON
 
 		public int Count { get { return kind == JsonValueKind.Array ? element.Value.GetArrayLength() : 0; } }
 
-		public string Value
+		string Value
 		{
 			get
 			{

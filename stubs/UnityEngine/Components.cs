@@ -28,7 +28,7 @@ namespace UnityEngine
 		public string text;
 	}
 
-	public enum LightShadows { None, Hard, Soft }
+	public enum LightShadows { None, Soft }
 
 	public class Light : Behaviour
 	{

@@ -1,11 +1,11 @@
 // Stand-in for Unity's input (Input, Touch, TouchScreenKeyboard): the host sets the touches and keys of the next frame and types into the open keyboard.
 namespace UnityEngine
 {
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Ended }
 
 	public enum KeyCode { None, Escape }
 
-	public enum TouchScreenKeyboardType { Default, NumberPad }
+	public enum TouchScreenKeyboardType { NumberPad }
 
 	public struct Touch
 	{

@@ -50,8 +50,6 @@ namespace UnityEngine
 				transform.SetParent(parent, false);
 		}
 
-		public bool activeSelf { get { return active; } }
-
 		public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
 		public void SetActive(bool value)
