@@ -27,7 +27,8 @@ public static class Player
 
 		string line;
 		while(!PlayerLoop.quit && (line = commands.ReadLine()) != null){
-			string[] words = line.Split('#')[0].Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			string command = line.Split('#')[0].Trim();
+			string[] words = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 			if(words.Length == 0)
 				continue;
 			if(words[0] == "tap"){
@@ -48,7 +49,7 @@ public static class Player
 			}
 			else if(words[0] == "type"){
 				if(TouchScreenKeyboard.current != null){
-					TouchScreenKeyboard.current.text = line.Split('#')[0].Trim().Substring(4).Trim();
+					TouchScreenKeyboard.current.text = command.Substring(4).Trim();
 					TouchScreenKeyboard.current.done = true;
 				}
 				Step();
