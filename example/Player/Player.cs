@@ -1,7 +1,9 @@
 // The host: does what Unity's player does with the scenes. It loads a scene's scripts, runs its frames and hands them
 // the touches, keys and keyboard text of the commands it reads, one a line (see README.md).
 using System;
+using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -76,7 +78,7 @@ public static class Player
 					Step();
 			}
 			else if(words[0] == "show"){
-				Show(words[1]);
+				Show(command.Substring(4).Trim());
 			}
 			else{
 				Console.WriteLine("Unknown command: " + line);
@@ -109,6 +111,8 @@ public static class Player
 		Text uiText;
 		GUITexture guiTexture;
 		Canvas canvas;
+		Light light;
+		Renderer renderer;
 		if(o.TryGetComponent(out guiText))
 			shown += ", text \"" + guiText.text + "\"";
 		if(o.TryGetComponent(out textMesh))
@@ -119,6 +123,17 @@ public static class Player
 			shown += guiTexture.texture != null ? ", texture" : ", no texture";
 		if(o.TryGetComponent(out canvas))
 			shown += canvas.enabled ? ", enabled" : ", disabled";
-		Console.WriteLine(shown.Replace("\n", "\\n") + ", " + o.transform.childCount + " children");
+		shown += ", " + o.transform.childCount + " children, at " + Show(o.transform.position) + ", turned " + Show(o.transform.eulerAngles) + ", scale " + Show(o.transform.localScale);
+		if(o.TryGetComponent(out light))
+			shown += ", shadows " + light.shadows;
+		if(o.TryGetComponent(out renderer))
+			shown += ", shader " + renderer.material.shader.name;
+		Console.WriteLine(shown.Replace("\n", "\\n"));
+	}
+
+	// Each number with at most two decimals, and no "-0".
+	static string Show(Vector3 v)
+	{
+		return "(" + string.Join(", ", new float[] { v.x, v.y, v.z }.Select(f => (Math.Round(f, 2) + 0).ToString(CultureInfo.InvariantCulture))) + ")";
 	}
 }

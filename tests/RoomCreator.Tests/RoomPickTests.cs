@@ -50,8 +50,9 @@ public class RoomPickTests : Game
 	[Fact]
 	public void ADrawerOpensClosesAndPlaysItsRoom()
 	{
-		Play("RoomPick", "tap ladica2\nframes 300\n");
-		Assert.Equal(100, GameObject.Find("ladica2").transform.position.z);
+		string output = Play("RoomPick", "tap ladica2\nframes 400\nshow Main Camera\nshow ladica2\n");
+		Assert.Contains("Main Camera: active, 0 children, at (5, 85, 90), turned (85, 0, 0), scale (1, 1, 1)\n", output);
+		Assert.Contains("ladica2: active, 0 children, at (0, 0, 100), turned (0, 0, 0)", output);
 		Assert.Equal(1, PlayerPrefs.GetInt("tutladica"));
 
 		Play("RoomPick", "tap ladica2\nframes 300\ntap l1back\nframes 100\n");
@@ -59,7 +60,7 @@ public class RoomPickTests : Game
 		Play("RoomPick", "tap ladica2\nframes 300\nkey escape\nframes 100\n");
 		Assert.Equal(134, GameObject.Find("ladica2").transform.position.z);
 
-		string output = Play("RoomPick", "tap ladica2\ntap l1play\nframes 420\n");
+		output = Play("RoomPick", "tap ladica2\ntap l1play\nframes 420\n");
 		Assert.Contains("LoadLevel Room", output);
 		Assert.Equal("Room", Application.loadedLevelName);
 		Assert.Equal("1", PlayerPrefs.GetString("brojsobe"));
@@ -93,7 +94,7 @@ public class RoomPickTests : Game
 		Assert.Contains("tutslika: inactive", output);
 		Assert.Contains("tutslike: inactive", output);
 		Assert.Contains("tutormar: inactive", output);
-		Assert.EndsWith("rest: active, 0 children\nQuit\n", output);
+		Assert.EndsWith("rest: active, 0 children, at (0, 0, 0), turned (0, 0, 0), scale (1, 1, 1)\nQuit\n", output);
 	}
 
 	[Fact]
