@@ -64,12 +64,12 @@ public static class RoomServer
 	// A JSON array of one {"objekt","x","y","z","rot","scale"} an object, then {"name","dimx","dimy","dimz","wall","floor"}.
 	static string Room(NameValueCollection form)
 	{
-		string[] objekti = form["objekti"].Split(' ');
+		string[] objekti = form["objekti"].Split(' '), x = form["cordx"].Split(' '), y = form["cordy"].Split(' '), z = form["cordz"].Split(' ');
+		string[] rot = form["rot"].Split(' '), scale = form["scale"].Split(' ');
 		List<Dictionary<string, string>> room = new List<Dictionary<string, string>>();
 		for(int i = 0; i < objekti.Length; i++){
 			room.Add(new Dictionary<string, string> {
-				{ "objekt", objekti[i] }, { "x", form["cordx"].Split(' ')[i] }, { "y", form["cordy"].Split(' ')[i] },
-				{ "z", form["cordz"].Split(' ')[i] }, { "rot", form["rot"].Split(' ')[i] }, { "scale", form["scale"].Split(' ')[i] }
+				{ "objekt", objekti[i] }, { "x", x[i] }, { "y", y[i] }, { "z", z[i] }, { "rot", rot[i] }, { "scale", scale[i] }
 			});
 		}
 		room.Add(new Dictionary<string, string> {
