@@ -40,7 +40,7 @@ public static class Player
 			}
 			else if(words[0] == "drag"){
 				Vector2 p = PlayerLoop.Centre(PlayerLoop.Lookup(words[1]));
-				Vector2 q = new Vector2(float.Parse(words[2]), float.Parse(words[3]));
+				Vector2 q = new Vector2(float.Parse(words[2], CultureInfo.InvariantCulture), float.Parse(words[3], CultureInfo.InvariantCulture));
 				Step(Touch(TouchPhase.Began, p, Vector2.zero));
 				Step(Touch(TouchPhase.Moved, q, q - p));
 				Step(Touch(TouchPhase.Ended, q, Vector2.zero));

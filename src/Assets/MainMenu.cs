@@ -43,6 +43,7 @@ public class MainMenu : MonoBehaviour {
 				WWW slikawww = new WWW("file://" + Application.persistentDataPath + "/Screenshot" + i.ToString() + ".png");
 				while(!slikawww.isDone);
 				slikawww.LoadImageIntoTexture(slika);
+				slikawww.Dispose();
 				GameObject.Find("slika" + (i+1).ToString()).GetComponent<GUITexture>().texture = slika;
 			}
 		}

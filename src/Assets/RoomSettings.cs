@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System;
+using System.Globalization;
 using System.IO;
 
 public class RoomSettings : MonoBehaviour {
@@ -376,6 +377,7 @@ public class RoomSettings : MonoBehaviour {
 			alerttext.GetComponent<GUIText>().text="Error in\nconnection!";
 			ok.SetActive(false);
 			cancel.SetActive(true);
+			w.Dispose();
 		}
 		else
 		{
@@ -433,6 +435,7 @@ public class RoomSettings : MonoBehaviour {
 			ok.SetActive(false);
 			cancel.SetActive(true);
 			alerttext.GetComponent<GUIText>().text="Error in\nconnection!";
+			w.Dispose();
 		}
 		else
 		{
@@ -478,11 +481,11 @@ public class RoomSettings : MonoBehaviour {
 		{
 			if(PlayerPrefs.GetInt(brs+"object"+i.ToString(),0)==1)
 			{
-				float xp=PlayerPrefs.GetFloat(brs+"xpobject"+i.ToString());
-				float yp=PlayerPrefs.GetFloat(brs+"ypobject"+i.ToString());
-				float zp=PlayerPrefs.GetFloat(brs+"zpobject"+i.ToString());
-				float yr=PlayerPrefs.GetFloat(brs+"yrobject"+i.ToString());
-				float sca=PlayerPrefs.GetFloat(brs+"scaleobject"+i.ToString());
+				string xp=PlayerPrefs.GetFloat(brs+"xpobject"+i.ToString()).ToString(CultureInfo.InvariantCulture);
+				string yp=PlayerPrefs.GetFloat(brs+"ypobject"+i.ToString()).ToString(CultureInfo.InvariantCulture);
+				string zp=PlayerPrefs.GetFloat(brs+"zpobject"+i.ToString()).ToString(CultureInfo.InvariantCulture);
+				string yr=PlayerPrefs.GetFloat(brs+"yrobject"+i.ToString()).ToString(CultureInfo.InvariantCulture);
+				string sca=PlayerPrefs.GetFloat(brs+"scaleobject"+i.ToString()).ToString(CultureInfo.InvariantCulture);
 				string trenkojiobj=PlayerPrefs.GetString(brs+"iobject"+i.ToString());
 
 				if(!objekti.Equals(string.Empty))
@@ -531,9 +534,9 @@ public class RoomSettings : MonoBehaviour {
 		form.AddField("rot",rot);
 		form.AddField("scale",scale);
 		form.AddField("name",PlayerPrefs.GetString(brs+"roomname","Room "+(kojaladica+1).ToString()));
-		form.AddField("dimx",PlayerPrefs.GetFloat(brs+"dimx",10.0f).ToString());
-		form.AddField("dimy",PlayerPrefs.GetFloat(brs+"dimy",3.0f).ToString());
-		form.AddField("dimz",PlayerPrefs.GetFloat(brs+"dimz",10.0f).ToString());
+		form.AddField("dimx",PlayerPrefs.GetFloat(brs+"dimx",10.0f).ToString(CultureInfo.InvariantCulture));
+		form.AddField("dimy",PlayerPrefs.GetFloat(brs+"dimy",3.0f).ToString(CultureInfo.InvariantCulture));
+		form.AddField("dimz",PlayerPrefs.GetFloat(brs+"dimz",10.0f).ToString(CultureInfo.InvariantCulture));
 		form.AddField("wall",PlayerPrefs.GetInt(brs+"wallcolor",105).ToString());
 		form.AddField("floor",PlayerPrefs.GetInt(brs+"floortex",5).ToString());
 
@@ -546,6 +549,7 @@ public class RoomSettings : MonoBehaviour {
 			cancel.SetActive(true);
 			alerttext.GetComponent<GUIText>().text="Error in\nconnection!";
 			print(w.error);
+			w.Dispose();
 		}
 		else
 		{
@@ -575,6 +579,7 @@ public class RoomSettings : MonoBehaviour {
 			ok.SetActive(true);
 			cancel.SetActive(false);
 			alerttext.GetComponent<GUIText>().text="Error in connection!";
+			w.Dispose();
 		}
 		else if(w.text.Equals("null"))
 		{
@@ -582,6 +587,7 @@ public class RoomSettings : MonoBehaviour {
 			ok.SetActive(true);
 			cancel.SetActive(false);
 			alerttext.GetComponent<GUIText>().text="Wrong RoomID!";
+			w.Dispose();
 		}
 		else
 		{
@@ -614,6 +620,7 @@ public class RoomSettings : MonoBehaviour {
 				PlayerPrefs.SetInt("jellock4",2);
 			else if(PlayerPrefs.GetInt("jellock4",1)==3)
 				PlayerPrefs.SetInt("jellock4",0);
+			PlayerPrefs.Save();
 
 			GameObject.Find("roomName").GetComponent<GUIText>().text=N[kolikoobj]["name"];
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -12,6 +13,7 @@ using Xunit;
 public class Game : IDisposable
 {
 	protected readonly string folder = Path.Combine(Path.GetTempPath(), "roomcreator-" + Guid.NewGuid());
+	readonly CultureInfo culture = CultureInfo.CurrentCulture;
 	HttpListener server;
 
 	public Game()
@@ -65,8 +67,17 @@ public class Game : IDisposable
 		}
 	}
 
+	// A device whose culture writes 0.5 as "0,5", till the test ends.
+	protected static void UseDecimalComma()
+	{
+		CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		CultureInfo.CurrentCulture = comma;
+	}
+
 	public void Dispose()
 	{
+		CultureInfo.CurrentCulture = culture;
 		if(server != null)
 			server.Stop();
 		Directory.Delete(folder, true);

@@ -77,12 +77,14 @@ public class RoomTests : Game
 		Assert.Equal(1, PlayerPrefs.GetInt("totalobj"));
 
 		PlayerPrefs.SetInt("jelmusic", 0);
-		output = Play("Room", "call upaliDodavanje\nframes 2\nclick PanelObjects 0\n");
+		PlayerPrefs.SetInt("jelgrafika", 0);
+		output = Play("Room", "call upaliDodavanje\nframes 2\nclick PanelObjects 0\ncall upaliDodavanje\n");
 
 		Assert.DoesNotContain("Play", output);
 		Assert.Equal(new[] { "object0", "object1" }, Children("Room").Where(n => n.StartsWith("object")));
 		Assert.Equal(2, PlayerPrefs.GetInt("0kolikoobj"));
 		Assert.Equal(2, PlayerPrefs.GetInt("totalobj"));
+		Assert.Equal("Diffuse", GameObject.Find("object1").GetComponent<Renderer>().material.shader.name);
 	}
 
 	[Fact]

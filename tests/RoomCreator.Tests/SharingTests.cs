@@ -48,9 +48,10 @@ public class SharingTests : Game
 		StartServer();
 		SaveRoom(0, "bed1", "sofa2");
 		PlayerPrefs.SetString("0roomname", "Den");
-		PlayerPrefs.SetFloat("0dimx", 4);
+		PlayerPrefs.SetFloat("0dimx", 4.5f);
 		PlayerPrefs.SetInt("0wallcolor", 7);
 		PlayerPrefs.SetInt("0floortex", 2);
+		UseDecimalComma();
 		Play("RoomSettings", upload);
 		PlayerPrefs.SetString("brojsobe", "1");
 
@@ -62,7 +63,7 @@ public class SharingTests : Game
 		Assert.Equal("sofa2", PlayerPrefs.GetString("1iobject1"));
 		Assert.Equal(1.5f, PlayerPrefs.GetFloat("1xpobject1"));
 		Assert.Equal("Den", PlayerPrefs.GetString("1roomname"));
-		Assert.Equal(4, PlayerPrefs.GetFloat("1dimx"));
+		Assert.Equal(4.5f, PlayerPrefs.GetFloat("1dimx"));
 		Assert.Equal(7, PlayerPrefs.GetInt("1wallcolor"));
 		Assert.Equal(2, PlayerPrefs.GetInt("1floortex"));
 		Assert.Equal(0, PlayerPrefs.GetInt("jellock4"));
@@ -106,6 +107,8 @@ public class SharingTests : Game
 	{
 		StartServer();
 		SaveRoom(0, "bed1", "sofa2");
+		PlayerPrefs.SetFloat("0dimy", 2.5f);
+		UseDecimalComma();
 
 		string output = Play("RoomPick", drawerUpload + "tap l1back\ntap ladica2\ntap poklopac12\ntap l1kutijaRoomid\ntype 1\nshow l2kutijaroomidtext\n" +
 			"tap l1kutijaOK\nframes 2\nshow l2kutijaroomidtext\nshow room2text\nshow roomsImp\nshow locked3\nshow roomsUnlock\n");
@@ -118,6 +121,8 @@ public class SharingTests : Game
 		Assert.Contains("roomsUnlock: active, text \"Rooms unlocked: 2/4\"", output);
 		Assert.Equal(2, PlayerPrefs.GetInt("1kolikoobj"));
 		Assert.Equal("sofa2", PlayerPrefs.GetString("1iobject1"));
+		Assert.Equal(1.5f, PlayerPrefs.GetFloat("1xpobject1"));
+		Assert.Equal(2.5f, PlayerPrefs.GetFloat("1dimy"));
 		Assert.Equal(0, PlayerPrefs.GetInt("jellock3"));
 	}
 

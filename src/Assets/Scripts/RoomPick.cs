@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 using System;
+using System.Globalization;
 using UnityEngine.UI;
 
 public class RoomPick : MonoBehaviour {
@@ -382,7 +383,9 @@ public class RoomPick : MonoBehaviour {
 						PlayerPrefs.Save();
 						otkljucavanja[1].SetActive(true);
 						locktm[1].text = string.Empty;
-						totalunlock++;
+						if(jellock[1] != 0)
+							totalunlock++;
+						jellock[1] = 0;
 						TextMesh temptm = GameObject.Find("roomsUnlock").GetComponent(typeof(TextMesh)) as TextMesh;
 						temptm.text = "Rooms unlocked: " + totalunlock + "/4";
 					}
@@ -397,7 +400,9 @@ public class RoomPick : MonoBehaviour {
 						PlayerPrefs.Save();
 						otkljucavanja[1].SetActive(true);
 						locktm[1].text = string.Empty;
-						totalunlock++;
+						if(jellock[1] != 0)
+							totalunlock++;
+						jellock[1] = 0;
 						TextMesh temptm = GameObject.Find("roomsUnlock").GetComponent(typeof(TextMesh)) as TextMesh;
 						temptm.text = "Rooms unlocked: " + totalunlock + "/4";
 					}
@@ -538,7 +543,7 @@ public class RoomPick : MonoBehaviour {
 						tm[kojalad].text = "New version available!\nPlease update your app";
 					}
 					else if(roomID[kojalad] == 0){
-						StartCoroutine(getid());
+						StartCoroutine(getid(kojalad));
 					}
 					else{
 						StartCoroutine(upload(kojalad));
@@ -577,7 +582,7 @@ public class RoomPick : MonoBehaviour {
 						imptm[kojalad].text = "RoomID can't\nbe empty!";
 					}
 					else{
-						StartCoroutine(import());
+						StartCoroutine(import(kojalad));
 					}
 				}
 			}
@@ -664,7 +669,7 @@ public class RoomPick : MonoBehaviour {
 		}
 	}
 
-	public IEnumerator import() {
+	public IEnumerator import(int kojalad) {
 		imptm[kojalad].text = "Loading...";
 
 		WWWForm form = new WWWForm ();
@@ -675,9 +680,11 @@ public class RoomPick : MonoBehaviour {
 
 		if (w.error != null) {
 			imptm[kojalad].text = "Error! Try again";
+			w.Dispose();
 		}
 		else if(w.text.Equals("null")){
 			imptm[kojalad].text = "Wrong RoomID!";
+			w.Dispose();
 		}
 		else{
 			SimpleJSON.JSONNode N = SimpleJSON.JSON.Parse(w.text);
@@ -753,11 +760,11 @@ public class RoomPick : MonoBehaviour {
 
 		for (int i = 0; i < kolikoobj; i++) {
 			if(PlayerPrefs.GetInt(kojaladica+"object"+i, 0) == 1){
-				float xp = PlayerPrefs.GetFloat(kojaladica+"xpobject"+i);
-				float yp = PlayerPrefs.GetFloat(kojaladica+"ypobject"+i);
-				float zp = PlayerPrefs.GetFloat(kojaladica+"zpobject"+i);
-				float yr = PlayerPrefs.GetFloat(kojaladica+"yrobject"+i);
-				float sca = PlayerPrefs.GetFloat(kojaladica+"scaleobject"+i);
+				string xp = PlayerPrefs.GetFloat(kojaladica+"xpobject"+i).ToString(CultureInfo.InvariantCulture);
+				string yp = PlayerPrefs.GetFloat(kojaladica+"ypobject"+i).ToString(CultureInfo.InvariantCulture);
+				string zp = PlayerPrefs.GetFloat(kojaladica+"zpobject"+i).ToString(CultureInfo.InvariantCulture);
+				string yr = PlayerPrefs.GetFloat(kojaladica+"yrobject"+i).ToString(CultureInfo.InvariantCulture);
+				string sca = PlayerPrefs.GetFloat(kojaladica+"scaleobject"+i).ToString(CultureInfo.InvariantCulture);
 				string trenkojiobj = PlayerPrefs.GetString(kojaladica+"iobject"+i);
 
 				if(!objekti.Equals(string.Empty)){
@@ -820,9 +827,9 @@ public class RoomPick : MonoBehaviour {
 			form.AddField ("rot", rot);
 			form.AddField ("scale", scale);
 			form.AddField ("name", PlayerPrefs.GetString(kojaladica+"roomname", "Room " + (kojaladica+1)));
-			form.AddField ("dimx", PlayerPrefs.GetFloat(kojaladica+"dimx", 10.0f).ToString());
-			form.AddField ("dimy", PlayerPrefs.GetFloat(kojaladica+"dimy", 3f).ToString());
-			form.AddField ("dimz", PlayerPrefs.GetFloat(kojaladica+"dimz", 10.0f).ToString());
+			form.AddField ("dimx", PlayerPrefs.GetFloat(kojaladica+"dimx", 10.0f).ToString(CultureInfo.InvariantCulture));
+			form.AddField ("dimy", PlayerPrefs.GetFloat(kojaladica+"dimy", 3f).ToString(CultureInfo.InvariantCulture));
+			form.AddField ("dimz", PlayerPrefs.GetFloat(kojaladica+"dimz", 10.0f).ToString(CultureInfo.InvariantCulture));
 			form.AddField ("wall", PlayerPrefs.GetInt(kojaladica+"wallcolor", 105).ToString());
 			form.AddField ("floor", PlayerPrefs.GetInt(kojaladica+"floortex", 5).ToString());
 
@@ -831,6 +838,7 @@ public class RoomPick : MonoBehaviour {
 
 			if (w.error != null) {
 				tm[kojaladica].text = "Error!\nTry again";
+				w.Dispose();
 			}
 			else {
 				tm[kojaladica].text = "Room Uploaded!\nRoomID: " + roomID [kojaladica];
@@ -856,7 +864,7 @@ public class RoomPick : MonoBehaviour {
 		}
 	}
 
-	public IEnumerator getid() {
+	public IEnumerator getid(int kojalad) {
 		tm[kojalad].text = "Loading RoomID...";
 		WWW w = new WWW ("http://rooms.example/data/roomcreato/getid.php");
 		yield return w;
@@ -864,6 +872,7 @@ public class RoomPick : MonoBehaviour {
 		if (w.error != null) {
 			tm[kojalad].text = "Error!\nTry again";
 			kojaupllad = 5;
+			w.Dispose();
 		}
 		else {
 			SimpleJSON.JSONNode N = SimpleJSON.JSON.Parse(w.text);
@@ -895,6 +904,7 @@ public class RoomPick : MonoBehaviour {
 		if (w.error != null) {
 			provjera = -1;
 			kojaupllad = 5;
+			w.Dispose();
 		}
 		else {
 			SimpleJSON.JSONNode N = SimpleJSON.JSON.Parse(w.text);
@@ -906,7 +916,7 @@ public class RoomPick : MonoBehaviour {
 
 					if(kojaupllad != 5) {
 						if(roomID[kojaupllad] == 0){
-							StartCoroutine(getid());
+							StartCoroutine(getid(kojaupllad));
 						}
 						else{
 							StartCoroutine(upload(kojaupllad));

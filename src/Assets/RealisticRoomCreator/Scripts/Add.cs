@@ -376,13 +376,11 @@ public class Add : MonoBehaviour
 		PlayerPrefs.SetInt("totalobj",totalobj);
 		PlayerPrefs.Save();
 		
-		if (jelhigh) {
-			shader = trenobj.GetComponent<Renderer>().material.shader;
-		}
+		shader = trenobj.GetComponent<Renderer>().material.shader;
 		trenobj.GetComponent<Renderer> ().material.shader = Shader.Find ("Reflective/Diffuse");
 		
 		Move.visinaobj = trenobj.transform.position.y;
-		Move.velicinaobj = PlayerPrefs.GetFloat(brs+"scaleobject"+kolikoobj.ToString(),1.0f);
+		Move.velicinaobj = PlayerPrefs.GetFloat(brs+"scaleobject"+(kolikoobj-1).ToString(),1.0f);
 		if(Move.velicinaobj < 0.5f){
 			Move.velicinaobj = 1.0f;
 		}
