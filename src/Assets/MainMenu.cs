@@ -64,9 +64,9 @@ public class MainMenu : MonoBehaviour {
 		darkback = GameObject.Find("darkBackground");
 		darkback.SetActive(false);
 		
-		jellock2 = PlayerPrefs.GetInt("jellock2", 1) == 1 ? true : false;
-		jellock3 = PlayerPrefs.GetInt("jellock3", 1) == 1 ? true : false;
-		jellock4 = PlayerPrefs.GetInt("jellock4", 1) != 0 ? true : false;
+		jellock2 = PlayerPrefs.GetInt("jellock2", 1) == 1;
+		jellock3 = PlayerPrefs.GetInt("jellock3", 1) == 1;
+		jellock4 = PlayerPrefs.GetInt("jellock4", 1) != 0;
 		
 		if(jellock2 == false){
 			GameObject.Find("locked2").SetActive(false);

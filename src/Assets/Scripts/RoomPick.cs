@@ -705,9 +705,9 @@ public class RoomPick : MonoBehaviour {
 
 				PlayerPrefs.SetFloat(kojalad+"scaleobject"+i, N[i]["scale"].AsFloat);
 
-				PlayerPrefs.SetString(kojalad+"iobject"+i, (string)N[i]["objekt"]);
+				PlayerPrefs.SetString(kojalad+"iobject"+i, N[i]["objekt"]);
 			}
-			PlayerPrefs.SetString(kojalad+"roomname", (string)N[kolikoobj]["name"]);
+			PlayerPrefs.SetString(kojalad+"roomname", N[kolikoobj]["name"]);
 			PlayerPrefs.SetFloat(kojalad+"dimx", N[kolikoobj]["dimx"].AsFloat);
 			PlayerPrefs.SetFloat(kojalad+"dimy", N[kolikoobj]["dimy"].AsFloat);
 			PlayerPrefs.SetFloat(kojalad+"dimz", N[kolikoobj]["dimz"].AsFloat);
@@ -729,7 +729,7 @@ public class RoomPick : MonoBehaviour {
 			PlayerPrefs.Save();
 			TextMesh temptm2 = GameObject.Find("roomsImp").GetComponent(typeof(TextMesh)) as TextMesh;
 			temptm2.text = "Rooms imported: " + totalimp;
-			roomnametm[kojalad].text = (string)N[kolikoobj]["name"];
+			roomnametm[kojalad].text = N[kolikoobj]["name"];
 			w.Dispose();
 			if(kolikoobj != 0){
 				imptm[kojalad].text = "Room loaded!";

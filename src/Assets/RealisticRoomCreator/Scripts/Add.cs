@@ -80,7 +80,7 @@ public class Add : MonoBehaviour
 				
 				string _imeo = PlayerPrefs.GetString(brs+"iobject"+i.ToString());
 				GameObject prefab = (GameObject)Resources.Load(_imeo);
-				trenobj = (GameObject) Instantiate(prefab,new Vector3(xp,yp,zp),Quaternion.Euler(prefab.transform.rotation.eulerAngles.x,yr,prefab.transform.rotation.eulerAngles.z));
+				trenobj = Instantiate(prefab,new Vector3(xp,yp,zp),Quaternion.Euler(prefab.transform.rotation.eulerAngles.x,yr,prefab.transform.rotation.eulerAngles.z));
 				trenobj.name = "object"+i.ToString();
 				
 				if(!jelhigh){
@@ -336,7 +336,7 @@ public class Add : MonoBehaviour
 		Camera cam = GameObject.Find("MainCamera").GetComponent<Camera>();
 		
 		GameObject prefab = (GameObject)Resources.Load(objn);
-		trenobj = (GameObject) Instantiate(prefab,new Vector3(cam.transform.position.x,0.0f,cam.transform.position.z),prefab.transform.rotation);
+		trenobj = Instantiate(prefab,new Vector3(cam.transform.position.x,0.0f,cam.transform.position.z),prefab.transform.rotation);
 		trenobj.name = "object"+kolikoobj.ToString();
 		
 		if(!jelhigh){
