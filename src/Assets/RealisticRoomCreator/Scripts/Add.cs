@@ -137,11 +137,11 @@ public class Add : MonoBehaviour
 		placement.RequestContent();
 		placement2.RequestContent();
 	}
-	// Called when a placement successfully eturns content
+	// Called when a placement successfully returns content
 	public void HandlePlacementRequestSuccess(TapjoyUnity.TJPlacement placement)
 	{
 	}
-	// Called when a placement fails to eturn content
+	// Called when a placement fails to return content
 	public void HandlePlacementRequestFailure(TapjoyUnity.TJPlacement placement, string error)
 	{
 	}
@@ -183,7 +183,7 @@ public class Add : MonoBehaviour
 	public void HandleVideoStart()
 	{
 	}
-	// Called when a video pre mature ends with an error message
+	// Called when a video ends prematurely with an error message
 	public void HandleVideoError(string status)
 	{
 		upaliError();
