@@ -881,12 +881,7 @@ public class RoomPick : MonoBehaviour {
 			if(a > 0){
 				roomID[kojalad] = a;
 				PlayerPrefs.SetInt(kojalad+"RoomID", a);
-				if(kojaupllad != 5){
-					StartCoroutine(upload(kojaupllad));
-				}
-				else{
-					StartCoroutine(upload(kojalad));
-				}
+				StartCoroutine(upload(kojalad));
 				tm[kojalad].text = "RoomID: " + roomID[kojalad];
 			}
 			else {
